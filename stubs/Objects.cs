@@ -13,7 +13,9 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field)]
     public class HeaderAttribute : Attribute
     {
-        public HeaderAttribute(string header) { }
+        public readonly string header;
+
+        public HeaderAttribute(string header) { this.header = header; }
     }
 
     public class Object
