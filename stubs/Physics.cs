@@ -139,7 +139,7 @@ namespace UnityEngine
                 return Vector3.Distance(closest, position) <= radius;
             }).ToArray();
 
-        static bool Awake(Collider c) => c.GetComponent<Rigidbody>() is Rigidbody body && !body.sleeping;
+        static bool IsAwake(Collider c) => c.GetComponent<Rigidbody>() is Rigidbody body && !body.sleeping;
 
         /// <summary>Moves the awake bodies in steps of at most 0.1 units, sending the messages of each overlap that starts.</summary>
         internal static void Step(float dt)
@@ -176,7 +176,7 @@ namespace UnityEngine
                     if (a.gameObject == b.gameObject || aMin.x >= bMax.x || bMin.x >= aMax.x || aMin.y >= bMax.y || bMin.y >= aMax.y || aMin.z >= bMax.z || bMin.z >= aMax.z)
                         continue;
                     now.Add((a, b));
-                    if (!overlaps.Contains((a, b)) && (Awake(a) || Awake(b)))
+                    if (!overlaps.Contains((a, b)) && (IsAwake(a) || IsAwake(b)))
                         started.Add((a, b));
                 }
             overlaps = now;
