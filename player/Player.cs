@@ -64,13 +64,13 @@ public static class Player
     static void Press(string objectName, string methodName, string argument)
     {
         GameObject go = GameObject.Find(objectName);
-        object target = go == null ? null : new object[] { go }.Concat(go.GetComponents<Component>()).FirstOrDefault(t => Method(t, methodName, argument) != null);
-        if (target == null)
+        (object target, MethodInfo method) = go == null ? default : new object[] { go }.Concat(go.GetComponents<Component>())
+            .Select(t => (t, Method(t, methodName, argument))).FirstOrDefault(found => found.Item2 != null);
+        if (method == null)
         {
             Host.Out.WriteLine("no active object " + objectName + " with " + methodName);
             return;
         }
-        MethodInfo method = Method(target, methodName, argument);
         object[] args = argument == null ? null : new[] { Convert.ChangeType(argument, method.GetParameters()[0].ParameterType, CultureInfo.InvariantCulture) };
         try
         {

@@ -100,7 +100,7 @@ namespace UnityEngine
 
         internal static HashSet<(Collider, Collider)> overlaps = new HashSet<(Collider, Collider)>();
 
-        static IEnumerable<Collider> Colliders() =>
+        static List<Collider> Colliders() =>
             Host.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<Collider>()).Where(c => c.enabled).ToList();
 
         /// <summary>The nearest collider that the ray enters within maxDistance.</summary>
@@ -165,7 +165,7 @@ namespace UnityEngine
 
         static void Detect()
         {
-            List<Collider> all = Colliders().ToList();
+            List<Collider> all = Colliders();
             HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
             List<(Collider, Collider)> started = new List<(Collider, Collider)>();
             for (int i = 0; i < all.Count; i++)
