@@ -308,7 +308,7 @@ public class GameManager : MonoBehaviour
                     LowerBombList[i].transform.position = LowerBombPositions[newNum].position;
 
                     LowerBombList[i].SetActive(true);
-                    LowerBombList[i].transform.position = LowerBombPositions[Random.Range(0, LowerBombPositions.Length)].position;
+                    LowerBombList[i].transform.position = LowerBombPositions[newNum].position;
                     LowerBombList[i].transform.rotation = Quaternion.Euler(0, 90, 0);
                     // Int Random.Range gives an upward force of 500 to 619. Levels up to 50 launch
                     // straight up. Later levels add a sideways push of -100 to 99 and a spin.

@@ -136,7 +136,7 @@ public class LevelManager : MonoBehaviour
                 LevelTime -= Time.deltaTime * Time.timeScale;
                 // Example: 75.4 seconds left shows "01 : 15".
                 float min = Mathf.Floor(LevelTime / 60);
-                float sec = LevelTime % 60;
+                float sec = Mathf.Floor(LevelTime % 60);
 
                 GetComponent<GameManager>().TimerText.text = min.ToString("00") + " : " + sec.ToString("00");
 
@@ -198,9 +198,9 @@ public class LevelManager : MonoBehaviour
 		{
 			FindObjectOfType<GameManager>().TargetText.text = (targetTextInt - 1).ToString();
 		}
-        // Uses >= so extra counted objects, such as "Wood" reported by Plane, still end the level
-        // once the total is reached.
-        if (TinKnocked >= LevelTin)
+        // Ends the level once, when the count reaches the total; objects counted after it, such as
+        // "Wood" reported by Plane, do not start it again.
+        if (TinKnocked == LevelTin)
         {
             GetComponent<GameManager>().GameInProgress = false;
             StartCoroutine(LevelCompleteProcess());
@@ -279,12 +279,13 @@ public class LevelManager : MonoBehaviour
         yield return new WaitForSeconds(4f);
 
         // A level whose "Ball" pref is non-zero is a ball-limited level; a level with 0 there can
-        // only fail on time.
+        // only fail on time, and any level whose clock ran out (isGameOver) fails on time unless a
+        // late can reached the target.
         if (ballRemaining <= 0 && PlayerPrefs.GetInt("Level" + currentLevel + "Ball") != 0 && GetComponent<GameManager>().GameInProgress)
         {
             // Because && binds tighter than ||, this reads as (video available and no chance used)
-            // or fewer than 2 chances used.
-            if (FindObjectOfType<AdsInAppManager>().isRewardedVideoAvailable() && ChanceAvail == 0 || ChanceAvail < 2)
+            // or at most 2 chances used; after 2, CheckingIfAChance shows the failed panel.
+            if (FindObjectOfType<AdsInAppManager>().isRewardedVideoAvailable() && ChanceAvail == 0 || ChanceAvail <= 2)
             {
                 CheckingIfAChance();
 
@@ -296,9 +297,9 @@ public class LevelManager : MonoBehaviour
             // ReasonOfFailing tells UserPurchaseReward whether to add time or balls.
             ReasonOfFailing = "Ball";
         }
-        else if (ballRemaining <= 0 && PlayerPrefs.GetInt("Level" + currentLevel + "Ball") == 0 && !GetComponent<GameManager>().GameInProgress)
+        else if ((ballRemaining <= 0 && PlayerPrefs.GetInt("Level" + currentLevel + "Ball") == 0 || isGameOver) && !GetComponent<GameManager>().GameInProgress && TinKnocked < LevelTin)
         {
-            if (FindObjectOfType<AdsInAppManager>().isRewardedVideoAvailable() && ChanceAvail == 0 || ChanceAvail < 2)
+            if (FindObjectOfType<AdsInAppManager>().isRewardedVideoAvailable() && ChanceAvail == 0 || ChanceAvail <= 2)
             {
                 CheckingIfAChance();
 

@@ -112,6 +112,12 @@ public class ThrowBallController : MonoBehaviour
                     tempInt = 0;
 
                 }
+                else
+                {
+                    // A release over nothing cancels the pick like a short one.
+                    ballPicked = false;
+                    tempInt = 0;
+                }
 
             }
         }

@@ -56,7 +56,7 @@ public class GameTests : GameTest
     public void Throw_ShortOrOffBallSwipeDoesNotThrow()
     {
         StartLevel(1);
-        Play("swipe 0 2.5 0.1 2.55 0.2", "swipe 3 3 0 0 0.2");
+        Play("swipe 0 2.5 0.1 2.55 0.2", "swipe 0 2.5 0 50 0.2", "swipe 3 3 0 0 0.2");
         Assert.Equal("5", TextOf("BallText"));
         Assert.Equal(new Vector3(0f, 2.5f, -10f), Ball(1).transform.position);
     }
@@ -173,10 +173,10 @@ public class GameTests : GameTest
     public void Clock_CountsDownSoundsAlarmAndOffersTimeChanceAtZero()
     {
         StartLevel(2);
-        Play("wait 46");
+        Play("wait 45.7");
         Assert.Equal("00 : 14", TextOf("TimerText"));
         Assert.True(Active("Canvas/Alarm"));
-        Play("wait 14.1");
+        Play("wait 14.4");
         Assert.Equal("00 : 00", TextOf("TimerText"));
         Assert.True(Level.isGameOver);
         Play("wait 8.1");
@@ -185,6 +185,37 @@ public class GameTests : GameTest
         Play("press GameManager GoForAnotherChance");
         Assert.Equal(30f, Level.LevelTime, 1);
         Assert.True(Manager.GameInProgress);
+    }
+
+    [Fact]
+    public void Clock_TimeOutOnABallLevelOffersTimeChance()
+    {
+        PlayerPrefs.SetFloat("Level1Time", 1f);
+        StartLevel(1);
+        Play("wait 9.3");
+        Assert.True(Active("Canvas/GetAChance/BG/Time"));
+        Assert.Equal("Time", Level.ReasonOfFailing);
+    }
+
+    [Fact]
+    public void LevelComplete_CansPastTheTargetDoNotCompleteAgain()
+    {
+        PlayerPrefs.SetInt("Level1Can", 2);
+        StartLevel(1);
+        Play("swipe 0 2.5 -0.17 0.25 0.3", "wait 8");
+        Assert.Equal(30, PlayerPrefs.GetInt("Gems"));
+        Assert.Equal(1, output.ToString().Split("sound: YouWin").Length - 1);
+    }
+
+    [Fact]
+    public void LevelComplete_CanFallingAfterTheClockRanOutWinsWithoutChance()
+    {
+        PlayerPrefs.SetInt("Level2Can", 1);
+        PlayerPrefs.SetFloat("Level2Time", 0.5f);
+        StartLevel(2);
+        Play("swipe 0 2.5 -1.5 0.2 0.3", "wait 9");
+        Assert.True(Active("Canvas/LevelComplete"));
+        Assert.False(Active("Canvas/GetAChance"));
     }
 
     [Fact]
@@ -220,6 +251,17 @@ public class GameTests : GameTest
         Play("press GameManager GoToLevelFailed", "wait 1.4");
         Assert.True(Active("Canvas/LevelFailed"));
         Assert.EndsWith("sound: YouLose\nad: interstitial", output.ToString().Trim().Replace("\r", ""));
+    }
+
+    [Fact]
+    public void Failure_OutOfBallsAfterBothChancesShowsFailedPanel()
+    {
+        PlayerPrefs.SetInt("Level1Ball", 1);
+        StartLevel(1);
+        Set(Level, "ChanceAvail", 2);
+        Play("swipe 0 2.5 4 4 0.5", "wait 8.6");
+        Assert.True(Active("Canvas/LevelFailed"));
+        Assert.False(Active("Canvas/GetAChance"));
     }
 
     [Fact]
