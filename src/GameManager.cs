@@ -435,13 +435,13 @@ public class GameManager : MonoBehaviour
         if (PlayerPrefs.GetInt("Level" + GetComponent<LevelManager>().currentLevel + "Ball") != 0)
         {
             int ballRemaining;
-            int ballMin = PlayerPrefs.GetInt("Level" + GetComponent<LevelManager>().currentLevel + "Ball");
+            int ballLimit = PlayerPrefs.GetInt("Level" + GetComponent<LevelManager>().currentLevel + "Ball");
             // Balls left are read back from the on-screen text. If the text does not parse, the
             // value is 0.
             int.TryParse(BallText.text, out ballRemaining);
 
             // A one-ball limit always earns three stars.
-            if (ballMin < 2)
+            if (ballLimit < 2)
             {
                 Star1.SetActive(true);
                 Star2.SetActive(true);
@@ -455,7 +455,7 @@ public class GameManager : MonoBehaviour
 
 
                 // With a two-ball limit, any ball left earns three stars and none earns two.
-                if (ballMin < 3)
+                if (ballLimit < 3)
                 {
                     if (ballRemaining > 0)
                     {
@@ -478,7 +478,7 @@ public class GameManager : MonoBehaviour
 
                 // With three or more balls, two or more left earn three stars, one left earns two
                 // and none earns one.
-                if (ballMin >= 3)
+                if (ballLimit >= 3)
                 {
                     if (ballRemaining > 1)
                     {

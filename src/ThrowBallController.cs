@@ -129,13 +129,13 @@ public class ThrowBallController : MonoBehaviour
     /// </summary>
     void BallCount()
     {
-        int temp = 0;
-        // TryParse leaves temp at 0 on text that is not a number, so the counter is then left
-        // unchanged.
-        int.TryParse(FindObjectOfType<GameManager>().BallText.text, out temp);
-        if (temp!= 0)
+        int ballRemaining = 0;
+        // TryParse leaves ballRemaining at 0 on text that is not a number, so the counter is then
+        // left unchanged.
+        int.TryParse(FindObjectOfType<GameManager>().BallText.text, out ballRemaining);
+        if (ballRemaining!= 0)
         {
-            FindObjectOfType<GameManager>().BallText.text =( temp- 1).ToString();
+            FindObjectOfType<GameManager>().BallText.text =( ballRemaining- 1).ToString();
         }
        
         if (PlayerPrefs.GetInt("Level" + PlayerPrefs.GetInt("CurrentLevel") + "Ball") != 0)
@@ -286,9 +286,9 @@ public class ThrowBallController : MonoBehaviour
             GameObject.Find("GameManager").GetComponent<GameManager>().GenerateParticle(particleType, transform.position);
             SoundController(3);
             GameObject.Find("GameManager").GetComponent<GameManager>().GeneratePoolBall();
-            int temp = 0;
-            int.TryParse(FindObjectOfType<GameManager>().BallText.text, out temp);
-            FindObjectOfType<GameManager>().BallText.text = (temp+1).ToString() ;
+            int ballRemaining = 0;
+            int.TryParse(FindObjectOfType<GameManager>().BallText.text, out ballRemaining);
+            FindObjectOfType<GameManager>().BallText.text = (ballRemaining+1).ToString() ;
 
         }
         else if (isBallCollided == false && col.gameObject.tag == "Wood")
