@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs played in the Game scene. The balls wait at screen (0, 2.5); level 1's cans stand at (-0.17, 0.17),
+/// <summary>Play in the Game scene. The balls wait at screen (0, 2.5); level 1's cans stand at (-0.17, 0.17),
 /// (0.17, 0.17) and (0, 0.49).</summary>
 public class GameTests : GameTest
 {

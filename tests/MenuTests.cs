@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs that start on the Loading, Menu and GameLoading scenes.</summary>
+/// <summary>What starts on the Loading, Menu and GameLoading scenes.</summary>
 public class MenuTests : GameTest
 {
     static Image LevelImage(int n) => Find("Canvas").transform.Find("SelectLevel").Find("Level" + n).GetComponent<Image>();

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The rules with real branches that the jobs rest on.</summary>
+/// <summary>The game rules that have several branches: stars, flight time, chances and bomb positions.</summary>
 public class RuleTests : GameTest
 {
     static int Stars()
